@@ -13,7 +13,7 @@ public class FacebookController : MonoBehaviour {
 	public GameObject shareButton;
 	public MainDialog dialog;
 	public static string KEY_SAVED_USER_EMAIL = "SAVED_USER_EMAIL";
-	public static string KEY_PUBLIC_POST_ID;
+	public static string KEY_PUBLIC_POST_ID = "PUBLIC_POST_ID";
 	public static string KEY_PUBLIC_POST_SHARED = "PUBLIC_POST_SHARED";
 	public static int hoursToUnlockFBShare = 48;
 

@@ -1,0 +1,3 @@
+// Stand-in for the Unity UI module: PandaUp only names the namespace.
+namespace UnityEngine.UI {
+}
