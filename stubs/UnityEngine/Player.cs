@@ -220,7 +220,7 @@ namespace UnityEngine {
 				return;
 			}
 			Walk (g, o => {
-				if (o.active && !o.destroyed) {
+				if (!o.destroyed) {
 					Broadcast (o, active ? "OnEnable" : "OnDisable");
 					if (!active) {
 						routines.RemoveAll (r => (object)r.owner.gameObject == o);
