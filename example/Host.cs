@@ -9,6 +9,7 @@ using UnityEngine;
 public class Host {
 	public static Dictionary<string, Action> scenes = new Dictionary<string, Action> {
 		{ "Level", MapScene.Build },
+		{ "Scene 1", SceneOne.Build },
 	};
 
 	public void Run (string line) {
@@ -218,7 +219,8 @@ public class Host {
 		List<string> children = new List<string> ();
 		for (int i = 0; i < g.transform.childCount; i++) {
 			GameObject c = g.transform.GetChild (i).gameObject;
-			children.Add (c.name + (c.activeSelf ? "" : " (inactive)"));
+			TextMesh t = c.GetComponent<TextMesh> ();
+			children.Add (c.name + (c.activeSelf ? "" : " (inactive)") + (t == null || t.text == "" ? "" : " \"" + t.text + "\""));
 		}
 		if (children.Count > 0) {
 			s += ", holds " + string.Join (", ", children);

@@ -105,6 +105,8 @@ namespace UnityEngine {
 
 		public Transform transform { get { return gameObject.transform; } }
 
+		public new string name { get { return gameObject.name; } }
+
 		public string tag { get { return gameObject.tag; } }
 
 		public T GetComponent<T> () where T : class {

@@ -1,0 +1,116 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SceneOneTests {
+	static Play Start (int stone) {
+		Play play = new Play ();
+		Play.Returning ();
+		play.Do ("load Level", "wait 0.5", "tap \"Stone " + stone + "\"", "wait 1.2", "tap Start", "wait 1.6");
+		return play;
+	}
+
+	static Enemy[] Enemies () {
+		return Player.objects.Select (o => o.GetComponent<Enemy> ()).Where (e => e != null && e.gameObject.activeInHierarchy).ToArray ();
+	}
+
+	/// <summary>
+	/// Runs frames until the count of vulnerable enemies on that side reaches n.
+	/// </summary>
+	static void Until (Play play, bool right, int n) {
+		for (int i = 0; i < 600 && Enemies ().Count (e => e.vunerable && e.rightSide == right) < n; i++) {
+			play.Do ("wait 0.0167");
+		}
+	}
+
+	[Fact]
+	public void ALevelIsPlayedFromTheMapToItsStars () {
+		Play play = Start (1);
+		Assert.False (Play.Active ("Start"));
+		Until (play, false, 2);
+		play.Do ("tap 0.2 0.5");
+		Assert.True (int.Parse (Play.Text ("Score")) >= 2);
+		Assert.Contains (Player.objects, o => o.name == "Score Effect(Clone)" && o.GetComponent<TextMesh> ().text.EndsWith ("Kill"));
+		play.Do ("wait 9", "tap 0.8 0.5", "wait 0.1");
+		Assert.True (Play.Get<Animator> ("Level Complete").bools["open"]);
+		int stars = Play.Get<LevelComplete> ("Level Complete").star;
+		Assert.Equal (stars, PlayerPrefs.GetInt (LevelSelector.STAR_PRE + 0));
+		play.Do ("event \"Level Complete\" ShowMarks", "wait 2", "tap Continue", "wait 1.2");
+		Assert.Equal (stars + (stars == 1 ? " Star" : " Stars") + "(Clone)", Play.Find ("Stone 1").transform.GetChild (0).gameObject.name);
+	}
+
+	[Fact]
+	public void AWolfsKillEndsTheRunWithResultsAndAnInterstitial () {
+		Play play = Start (2);
+		play.Do ("tap 0.2 0.5", "wait 4");
+		for (int i = 0; i < 600 && !Enemies ().Any (e => e is Wolf); i++) {
+			play.Do ("wait 0.0167");
+		}
+		string log = play.Do ("event \"" + Enemies ().First (e => e is Wolf).name + "\" Kill", "wait 1.2");
+		Assert.Contains ("APPODEAL showed an interstitial", log);
+		Assert.True (Play.Active ("Start"));
+		Assert.Equal ("Miss: 1", Play.Text ("Miss"));
+		Assert.Equal ("Multiple Kill: 0", Play.Text ("Multiple Kill"));
+		Assert.Equal (0, Play.Y ("Panda Body"), 1);
+		Assert.Equal (0, Play.Y ("Main Camera"), 1);
+	}
+
+	[Fact]
+	public void DesignStepsReadDoubledSpacesAndSwitchEnemyTypes () {
+		Play play = Start (2);
+		Enemies enemies = Play.Get<Enemies> ("Enemies");
+		Assert.Equal (new[] { true, true, false, false, false, false }, enemies.enable);
+		play.Do ("wait 3.1");
+		Assert.Equal (new[] { false, false, true, true, false, false }, enemies.enable);
+		Assert.Equal (1, enemies.spawnRate);
+	}
+
+	[Fact]
+	public void AnAttackHitsVulnerableEnemiesOnItsSideOnly () {
+		Play play = Start (5);
+		for (int i = 0; i < 600 && !(Enemies ().Any (e => e is Wolf && e.rightSide) && Enemies ().Any (e => e is Wolf && !e.rightSide)); i++) {
+			play.Do ("wait 0.0167");
+		}
+		Wolf left = Play.Get<Wolf> ("Wolf Left(Clone)");
+		Wolf right = Play.Get<Wolf> ("Wolf Right(Clone)");
+		play.Do ("event \"Wolf Left(Clone)\" Vunerable", "event \"Wolf Right(Clone)\" Vunerable", "event \"Wolf Right(Clone)\" Safe", "tap 0.8 0.5", "wait 0.3");
+		Assert.True (left != null && right != null);
+		play.Do ("event \"Wolf Right(Clone)\" Vunerable", "tap 0.2 0.5", "wait 0.1");
+		Assert.True (left == null);
+		Assert.True (right != null);
+		Assert.Contains (Player.objects, o => o.name == "Wolf Death(Clone)");
+	}
+
+	[Fact]
+	public void AStackSpawnsFiveApartAndItsPassingForcesTheNextStep () {
+		Play play = Start (3);
+		Enemies enemies = Play.Get<Enemies> ("Enemies");
+		play.Do ("wait 3.1");
+		float[] stack = Enemies ().Where (e => e.requireJump).Select (e => e.transform.position.y).OrderBy (y => y).ToArray ();
+		Assert.Equal (2, stack.Length);
+		Assert.Equal (5, stack[1] - stack[0], 2);
+		play.Do ("wait 7");
+		Assert.True (enemies.enable[0]);
+		Assert.Equal (-1, enemies.colapseGenerateTime);
+	}
+
+	[Fact]
+	public void StarsCountOneForTheLevelOneForFewMissesOneForAMultiKill () {
+		Play play = Start (1);
+		Score score = Play.Get<Score> ("Score");
+		score.missStar = 1;
+		score.multipleStar = 3;
+		score.Miss ();
+		score.IncreaseScore (2);
+		score.CompleteLevel ();
+		Assert.Equal (2, Play.Get<LevelComplete> ("Level Complete").star);
+		score.Miss ();
+		score.IncreaseScore (3);
+		score.CompleteLevel ();
+		Assert.Equal (2, Play.Get<LevelComplete> ("Level Complete").star);
+		score.ResetScore ();
+		score.IncreaseScore (3);
+		score.CompleteLevel ();
+		Assert.Equal (3, Play.Get<LevelComplete> ("Level Complete").star);
+	}
+}
