@@ -10,6 +10,10 @@ public class Host {
 	public static Dictionary<string, Action> scenes = new Dictionary<string, Action> {
 		{ "Level", MapScene.Build },
 		{ "Scene 1", SceneOne.Build },
+		{ "Scene 3", SceneThree.Build },
+		{ "Scene 4", SceneFour.Build },
+		{ "Scene 5", SceneFive.Build },
+		{ "Scene 6", SceneSix.Build },
 	};
 
 	public void Run (string line) {
