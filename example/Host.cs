@@ -7,6 +7,8 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 
 public class Host {
+	static HashSet<(GameObject, GameObject)> touching = new HashSet<(GameObject, GameObject)> ();
+
 	public static Dictionary<string, Action> scenes = new Dictionary<string, Action> {
 		{ "Level", MapScene.Build },
 		{ "Scene 1", SceneOne.Build },
@@ -50,7 +52,8 @@ public class Host {
 			Press (a);
 			break;
 		case "hit":
-			Contact (Find (a[1]), Find (a[2]));
+			GameObject first = Find (a[1]);
+			Contact (first, Find (a[2], g => touching.Contains ((first, g))));
 			break;
 		case "event":
 			GameObject g = Find (a[1]);
@@ -82,6 +85,7 @@ public class Host {
 		}
 		Player.Clear ();
 		Input.Clear ();
+		touching.Clear ();
 		build ();
 		Player.Begin ();
 		Console.WriteLine ("Loaded scene " + name);
@@ -97,12 +101,13 @@ public class Host {
 	}
 
 	/// <summary>
-	/// The first active object of that name, else the first of that name.
+	/// The first active object of that name, else the first of that name; one that is passed over
+	/// is taken only when no other is there.
 	/// </summary>
-	public static GameObject Find (string name) {
+	public static GameObject Find (string name, Predicate<GameObject> passOver = null) {
 		GameObject found = null;
 		foreach (GameObject g in Player.objects) {
-			if (g.name == name && (found == null || g.activeInHierarchy && !found.activeInHierarchy)) {
+			if (g.name == name && (found == null || Rank (g, passOver) > Rank (found, passOver))) {
 				found = g;
 			}
 		}
@@ -110,6 +115,10 @@ public class Host {
 			Console.WriteLine ("No object named \"" + name + "\"");
 		}
 		return found;
+	}
+
+	static int Rank (GameObject g, Predicate<GameObject> passOver) {
+		return (g.activeInHierarchy ? 2 : 0) + (passOver != null && passOver (g) ? 0 : 1);
 	}
 
 	/// <summary>
@@ -121,6 +130,7 @@ public class Host {
 		Vector3 from;
 		if (a.Count == 3 && a[0] == "tap" || a.Count == 5) {
 			from = Screen (Number (a[1]), Number (a[2]));
+			target = Under (Camera.main.ScreenToWorldPoint (from));
 		} else {
 			target = Find (a[1]);
 			if (target == null) {
@@ -147,6 +157,21 @@ public class Host {
 		Input.Clear ();
 	}
 
+	/// <summary>
+	/// The object whose collider is under the point, the nearest to the camera first, as Unity
+	/// sends mouse events.
+	/// </summary>
+	static GameObject Under (Vector3 p) {
+		GameObject found = null;
+		foreach (GameObject g in Player.objects) {
+			Collider2D c = g.GetComponent<Collider2D> ();
+			if (c != null && g.activeInHierarchy && c.bounds.min.x <= p.x && p.x <= c.bounds.max.x && c.bounds.min.y <= p.y && p.y <= c.bounds.max.y && (found == null || g.transform.position.z < found.transform.position.z)) {
+				found = g;
+			}
+		}
+		return found;
+	}
+
 	static Vector3 Screen (float x, float y) {
 		return new Vector3 (x * UnityEngine.Screen.width, y * UnityEngine.Screen.height, 0);
 	}
@@ -159,12 +184,13 @@ public class Host {
 
 	/// <summary>
 	/// Both objects' scripts get OnTriggerEnter2D when either collider is a trigger, else
-	/// OnCollisionEnter2D.
+	/// OnCollisionEnter2D. A contact enters once: the next one of the same name is taken after.
 	/// </summary>
 	static void Contact (GameObject a, GameObject b) {
 		if (a == null || b == null) {
 			return;
 		}
+		touching.Add ((a, b));
 		Collider2D ca = Collider (a);
 		Collider2D cb = Collider (b);
 		if (ca == null || cb == null) {

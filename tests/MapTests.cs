@@ -7,7 +7,7 @@ public class MapTests {
 	public void DragScrollsTheMapAndItSpringsBack () {
 		Play play = new Play ();
 		Play.Returning ();
-		play.Do ("load Level", "wait 0.5", "drag 0.5 0.7 0.5 0.3");
+		play.Do ("load Level", "wait 0.5", "drag 0.9 0.7 0.9 0.3");
 		Assert.True (Play.Y ("Map") > 3);
 		play.Do ("wait 3");
 		Assert.InRange (Play.Y ("Map"), -0.05f, 0.05f);
@@ -69,14 +69,14 @@ public class MapTests {
 		Play play = new Play ();
 		play.Do ("load Level", "wait 0.5");
 		Assert.True (Play.Active ("Menu Free To Play"));
-		play.Do ("drag 0.5 0.7 0.5 0.3");
+		play.Do ("drag 0.9 0.7 0.9 0.3");
 		Assert.Equal (0, Play.Y ("Map"));
 		play.Do ("tap Close", "tap Butterfly", "wait 0.2");
 		Assert.True (Play.Active ("Menu Main"));
 		play.Do ("tap Rate", "tap Back");
 		Assert.True (Play.Active ("Menu Main"));
 		Assert.False (Play.Active ("Menu Rate"));
-		play.Do ("tap Close", "drag 0.5 0.7 0.5 0.3", "wait 0.1");
+		play.Do ("tap Close", "drag 0.9 0.7 0.9 0.3", "wait 0.1");
 		Assert.True (Play.Y ("Butterfly") > -2.5f);
 		Assert.InRange (Play.Get<Transform> ("Butterfly").eulerAngles.z, 1, 31);
 

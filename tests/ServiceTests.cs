@@ -71,7 +71,7 @@ public class ServiceTests {
 		Play.Returning ();
 		play.Do ("load Level", "wait 0.5");
 		float hills = Play.Y ("Far Hills");
-		play.Do ("drag 0.5 0.7 0.5 0.3");
+		play.Do ("drag 0.9 0.7 0.9 0.3");
 		Assert.Equal (hills + (Play.Y ("Map") * 0.5f), Play.Y ("Far Hills"), 2);
 		Bounds box = Play.Get<BoxCollider2D> ("Fireflies").bounds;
 		GameObject[] flies = Player.objects.Where (o => o.name == "Firefly(Clone)").ToArray ();
