@@ -25,6 +25,9 @@ public static class SceneFive {
 		crocodile.Box (1, 0.5f, true);
 		crocodile.Add<Animator> ();
 		crocodile.Add<Crocodile> ().parentAnimator = pool.Add<Animator> ();
+		Prefab (coinRow);
+		Prefab (thorns);
+		Prefab (pool);
 
 		GameObject levelsObject = Obj ("Levels");
 		Scene5LevelGroup group = levelsObject.Add<Scene5LevelGroup> ();
@@ -90,6 +93,6 @@ public static class SceneFive {
 		Scene5CoinGroup group = g.Add<Scene5CoinGroup> ();
 		group.distance = distance;
 		group.totalCoin = coins;
-		return Prefab (g);
+		return g;
 	}
 }

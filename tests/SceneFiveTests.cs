@@ -1,0 +1,85 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SceneFiveTests {
+	static Play Start (int stone) {
+		Play play = new Play ();
+		Play.Returning ();
+		play.Do ("load Level", "wait 0.5", "tap \"Stone " + stone + "\"", "wait 1.2", "tap Start", "wait 1.6");
+		return play;
+	}
+
+	static Animator Boat () {
+		return Play.Get<Animator> ("Boat");
+	}
+
+	static bool Complete () {
+		return Play.Get<Animator> ("Level Complete").bools.ContainsKey ("open");
+	}
+
+	static void Until (Play play, System.Func<bool> done) {
+		for (int i = 0; i < 1800 && !done (); i++) {
+			play.Do ("wait 0.0167");
+		}
+	}
+
+	[Fact]
+	public void TheBoatZigzagsCollectsCoinsAndGoesStraightAtTheEnd () {
+		Play play = Start (13);
+		Assert.Equal ("go right", Boat ().triggers.Last ());
+		Assert.True (Play.Get<Rigidbody2D> ("Boat").velocity.x > 0);
+		play.Do ("tap Game");
+		Assert.Equal ("go left", Boat ().triggers.Last ());
+		Assert.True (Play.Get<Rigidbody2D> ("Boat").velocity.x < 0);
+		Assert.True (Play.Y ("Coin Row(Clone)") > Play.Y ("Main Camera"));
+		play.Do ("hit Boat Coin");
+		Assert.Equal ("1", Play.Text ("Score"));
+		Assert.True (Play.Get<AudioSource> ("Coin Sound(Clone)").isPlaying);
+		Assert.All (Player.objects.Where (o => o.name == "Boat Wave(Clone)"), w => Assert.True (w.transform.position.y < Play.Y ("Boat")));
+		Until (play, Complete);
+		Assert.Equal ("go", Boat ().triggers.Last ());
+		int star = Play.Get<LevelComplete> ("Level Complete").star;
+		Assert.Equal (star, PlayerPrefs.GetInt (LevelSelector.STAR_PRE + 12));
+		play.Do ("tap Game");
+		Assert.Equal ("go", Boat ().triggers.Last ());
+	}
+
+	[Fact]
+	public void ACrocodileLungesSinksTheBoatAndTheSceneReloadsWithTheScore () {
+		Play play = Start (14);
+		play.Do ("hit Boat Coin");
+		Until (play, () => Play.Find ("Crocodile") != null);
+		string log = play.Do ("hit Boat Crocodile", "wait 0.2");
+		Assert.Contains ("APPODEAL showed an interstitial", log);
+		Assert.Contains ("kill", Play.Get<Animator> ("Crocodile").triggers);
+		Assert.True (Play.Get<Animator> ("Crocodile Pool(Clone)").stopped);
+		Assert.InRange (Play.Y ("Boat") - Play.Y ("Crocodile"), 0, 0.2f);
+		play.Do ("tap Game");
+		Assert.Equal ("die", Boat ().triggers.Last ());
+		log = play.Do ("event Boat ResetGame", "wait 0.1");
+		Assert.Contains ("Loaded scene Scene 5", log);
+		Assert.Equal ("1", Play.Text ("Score"));
+	}
+
+	[Fact]
+	public void ThornsSinkTheBoat () {
+		Play play = Start (13);
+		Until (play, () => Play.Find ("Thorns(Clone)") != null);
+		play.Do ("hit Boat Thorns(Clone)");
+		Assert.Equal ("die", Boat ().triggers.Last ());
+		Assert.True (Play.Get<Rigidbody2D> ("Boat").velocity.y < 0.5f);
+	}
+
+	[Fact]
+	public void StarsFallWithMissedCoins () {
+		foreach (int missed in new[] { 0, 4, 5 }) {
+			Play play = Start (13);
+			Scene5Enemies enemies = Play.Get<Scene5Enemies> ("Enemies");
+			Until (play, () => enemies.length == 0);
+			Play.Get<Scene3Score> ("Score").Increase (Player.objects.Count (o => o.name == "Coin") - missed);
+			Until (play, Complete);
+			Assert.Equal (missed == 0 ? 3 : missed <= 4 ? 2 : 1, Play.Get<LevelComplete> ("Level Complete").star);
+		}
+	}
+}
