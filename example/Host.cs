@@ -225,6 +225,9 @@ public class Host {
 			return;
 		}
 		string s = g.name + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position;
+		if (g.transform.eulerAngles.z != 0) {
+			s += ", turned " + g.transform.eulerAngles.z.ToString ("F0") + " degrees";
+		}
 		TextMesh text = g.GetComponent<TextMesh> ();
 		if (text != null) {
 			s += ", text \"" + text.text.Replace ("\n", "\\n") + "\"";
