@@ -71,6 +71,29 @@ public class Play {
 		return output.ToString ().Substring (start);
 	}
 
+	/// <summary>
+	/// From the map, a tap on the stone opens its scene and Start starts the level.
+	/// </summary>
+	public static Play Level (int stone) {
+		Play play = new Play ();
+		Returning ();
+		play.Do ("load Level", "wait 0.5", "tap \"Stone " + stone + "\"", "wait 1.2", "tap Start", "wait 1.6");
+		return play;
+	}
+
+	/// <summary>
+	/// Runs frames until done, for 30 seconds at most.
+	/// </summary>
+	public void Until (Func<bool> done) {
+		for (int i = 0; i < 1800 && !done (); i++) {
+			Do ("wait 0.0167");
+		}
+	}
+
+	public static int Count (string name) {
+		return Player.objects.Count (o => o.name == name);
+	}
+
 	public static GameObject Find (string name) {
 		return Host.Find (name);
 	}

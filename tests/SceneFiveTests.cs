@@ -3,13 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class SceneFiveTests {
-	static Play Start (int stone) {
-		Play play = new Play ();
-		Play.Returning ();
-		play.Do ("load Level", "wait 0.5", "tap \"Stone " + stone + "\"", "wait 1.2", "tap Start", "wait 1.6");
-		return play;
-	}
-
 	static Animator Boat () {
 		return Play.Get<Animator> ("Boat");
 	}
@@ -18,15 +11,9 @@ public class SceneFiveTests {
 		return Play.Get<Animator> ("Level Complete").bools.ContainsKey ("open");
 	}
 
-	static void Until (Play play, System.Func<bool> done) {
-		for (int i = 0; i < 1800 && !done (); i++) {
-			play.Do ("wait 0.0167");
-		}
-	}
-
 	[Fact]
 	public void TheBoatZigzagsCollectsCoinsAndGoesStraightAtTheEnd () {
-		Play play = Start (13);
+		Play play = Play.Level (13);
 		Assert.Equal ("go right", Boat ().triggers.Last ());
 		Assert.True (Play.Get<Rigidbody2D> ("Boat").velocity.x > 0);
 		play.Do ("tap Game");
@@ -37,7 +24,7 @@ public class SceneFiveTests {
 		Assert.Equal ("1", Play.Text ("Score"));
 		Assert.True (Play.Get<AudioSource> ("Coin Sound(Clone)").isPlaying);
 		Assert.All (Player.objects.Where (o => o.name == "Boat Wave(Clone)"), w => Assert.True (w.transform.position.y < Play.Y ("Boat")));
-		Until (play, Complete);
+		play.Until (Complete);
 		Assert.Equal ("go", Boat ().triggers.Last ());
 		int star = Play.Get<LevelComplete> ("Level Complete").star;
 		Assert.Equal (star, PlayerPrefs.GetInt (LevelSelector.STAR_PRE + 12));
@@ -47,9 +34,9 @@ public class SceneFiveTests {
 
 	[Fact]
 	public void ACrocodileLungesSinksTheBoatAndTheSceneReloadsWithTheScore () {
-		Play play = Start (14);
+		Play play = Play.Level (14);
 		play.Do ("hit Boat Coin");
-		Until (play, () => Play.Find ("Crocodile") != null);
+		play.Until (() => Play.Find ("Crocodile") != null);
 		string log = play.Do ("hit Boat Crocodile", "wait 0.2");
 		Assert.Contains ("APPODEAL showed an interstitial", log);
 		Assert.Contains ("kill", Play.Get<Animator> ("Crocodile").triggers);
@@ -64,8 +51,8 @@ public class SceneFiveTests {
 
 	[Fact]
 	public void ThornsSinkTheBoat () {
-		Play play = Start (13);
-		Until (play, () => Play.Find ("Thorns(Clone)") != null);
+		Play play = Play.Level (13);
+		play.Until (() => Play.Find ("Thorns(Clone)") != null);
 		play.Do ("hit Boat Thorns(Clone)");
 		Assert.Equal ("die", Boat ().triggers.Last ());
 		Assert.True (Play.Get<Rigidbody2D> ("Boat").velocity.y < 0.5f);
@@ -74,11 +61,11 @@ public class SceneFiveTests {
 	[Fact]
 	public void StarsFallWithMissedCoins () {
 		foreach (int missed in new[] { 0, 4, 5 }) {
-			Play play = Start (13);
+			Play play = Play.Level (13);
 			Scene5Enemies enemies = Play.Get<Scene5Enemies> ("Enemies");
-			Until (play, () => enemies.length == 0);
+			play.Until (() => enemies.length == 0);
 			Play.Get<Scene3Score> ("Score").Increase (Player.objects.Count (o => o.name == "Coin") - missed);
-			Until (play, Complete);
+			play.Until (Complete);
 			Assert.Equal (missed == 0 ? 3 : missed <= 4 ? 2 : 1, Play.Get<LevelComplete> ("Level Complete").star);
 		}
 	}

@@ -3,31 +3,14 @@ using UnityEngine;
 using Xunit;
 
 public class SceneFourTests {
-	static Play Start () {
-		Play play = new Play ();
-		Play.Returning ();
-		play.Do ("load Level", "wait 0.5", "tap \"Stone 10\"", "wait 1.2", "tap Start", "wait 1.6");
-		return play;
-	}
-
-	static void Until (Play play, System.Func<bool> done) {
-		for (int i = 0; i < 900 && !done (); i++) {
-			play.Do ("wait 0.0167");
-		}
-	}
-
-	static int Count (string name) {
-		return Player.objects.Count (o => o.name == name);
-	}
-
 	[Fact]
 	public void RollingIntoEveryWolfCompletesTheLevelWithTheStarsEaten () {
-		Play play = Start ();
+		Play play = Play.Level (10);
 		Scene4Enemies enemies = Play.Get<Scene4Enemies> ("Enemies");
-		Until (play, () => Count ("Star(Clone)") > 0);
+		play.Until (() => Play.Count ("Star(Clone)") > 0);
 		play.Do ("hit Panda Star(Clone)", "hit Panda Star(Clone)");
 		for (int kills = 0; kills < 3; kills++) {
-			Until (play, () => Count ("Wolf(Clone)") > kills);
+			play.Until (() => Play.Count ("Wolf(Clone)") > kills);
 			play.Do ("drag Game 0.05 0.3", "wait 1", "drag Game 0.9 0.3");
 			Assert.True (Play.Get<Animator> ("Panda").triggers.Last () == "roll");
 			play.Do ("hit Panda Wolf(Clone)");
@@ -41,10 +24,10 @@ public class SceneFourTests {
 
 	[Fact]
 	public void StandingIntoAWolfKillsThePandaAndReloadsWithTheScore () {
-		Play play = Start ();
-		Until (play, () => Count ("Wolf(Clone)") > 0);
+		Play play = Play.Level (10);
+		play.Until (() => Play.Count ("Wolf(Clone)") > 0);
 		play.Do ("drag Game 0.9 0.3", "hit Panda Wolf(Clone)", "wait 1");
-		Until (play, () => Count ("Wolf(Clone)") > 1);
+		play.Until (() => Play.Count ("Wolf(Clone)") > 1);
 		play.Do ("wait 1");
 		Assert.False (Play.Get<Animator> ("Panda").triggers.Last () == "roll");
 		string log = play.Do ("hit Panda Wolf(Clone)", "wait 1.6");
@@ -54,8 +37,8 @@ public class SceneFourTests {
 
 	[Fact]
 	public void ARollNeedsTheDelayAndAWolfCountsOnce () {
-		Play play = Start ();
-		Until (play, () => Count ("Wolf(Clone)") > 0);
+		Play play = Play.Level (10);
+		play.Until (() => Play.Count ("Wolf(Clone)") > 0);
 		PandaSnow panda = Play.Get<PandaSnow> ("Panda");
 		Scene4Wolf wolf = Play.Get<Scene4Wolf> ("Wolf(Clone)");
 		wolf.Die (panda);
@@ -70,15 +53,15 @@ public class SceneFourTests {
 
 	[Fact]
 	public void BombsDriftOffThePlatformAndKillOnContact () {
-		Play play = Start ();
-		Until (play, () => Count ("Bomb(Clone)") > 0);
+		Play play = Play.Level (10);
+		play.Until (() => Play.Count ("Bomb(Clone)") > 0);
 		Rigidbody2D bomb = Play.Get<Rigidbody2D> ("Bomb(Clone)");
 		play.Do ("hit Bomb(Clone) Platform");
 		Assert.Equal (0, bomb.gravityScale);
 		Assert.Null (bomb.GetComponent<CircleCollider2D> ());
 		Assert.True (bomb.velocity.y > 0);
-		Until (play, () => Count ("Bomb(Clone)") > 1 || bomb == null);
-		Until (play, () => Count ("Bomb(Clone)") > 0 && Play.Find ("Bomb(Clone)").GetComponent<CircleCollider2D> () != null);
+		play.Until (() => Play.Count ("Bomb(Clone)") > 1 || bomb == null);
+		play.Until (() => Play.Count ("Bomb(Clone)") > 0 && Play.Find ("Bomb(Clone)").GetComponent<CircleCollider2D> () != null);
 		Assert.Contains ("Loaded scene Scene 4", play.Do ("hit Bomb(Clone) Panda", "wait 1.6"));
 	}
 }

@@ -3,31 +3,15 @@ using UnityEngine;
 using Xunit;
 
 public class SceneOneTests {
-	static Play Start (int stone) {
-		Play play = new Play ();
-		Play.Returning ();
-		play.Do ("load Level", "wait 0.5", "tap \"Stone " + stone + "\"", "wait 1.2", "tap Start", "wait 1.6");
-		return play;
-	}
-
 	static Enemy[] Enemies () {
 		return Player.objects.Select (o => o.GetComponent<Enemy> ()).Where (e => e != null && e.gameObject.activeInHierarchy).ToArray ();
 	}
 
-	/// <summary>
-	/// Runs frames until the count of vulnerable enemies on that side reaches n.
-	/// </summary>
-	static void Until (Play play, bool right, int n) {
-		for (int i = 0; i < 600 && Enemies ().Count (e => e.vunerable && e.rightSide == right) < n; i++) {
-			play.Do ("wait 0.0167");
-		}
-	}
-
 	[Fact]
 	public void ALevelIsPlayedFromTheMapToItsStars () {
-		Play play = Start (1);
+		Play play = Play.Level (1);
 		Assert.False (Play.Active ("Start"));
-		Until (play, false, 2);
+		play.Until (() => Enemies ().Count (e => e.vunerable && !e.rightSide) >= 2);
 		play.Do ("tap 0.2 0.5");
 		Assert.True (int.Parse (Play.Text ("Score")) >= 2);
 		Assert.Contains (Player.objects, o => o.name == "Score Effect(Clone)" && o.GetComponent<TextMesh> ().text.EndsWith ("Kill"));
@@ -41,11 +25,9 @@ public class SceneOneTests {
 
 	[Fact]
 	public void AWolfsKillEndsTheRunWithResultsAndAnInterstitial () {
-		Play play = Start (2);
+		Play play = Play.Level (2);
 		play.Do ("tap 0.2 0.5", "wait 4");
-		for (int i = 0; i < 600 && !Enemies ().Any (e => e is Wolf); i++) {
-			play.Do ("wait 0.0167");
-		}
+		play.Until (() => Enemies ().Any (e => e is Wolf));
 		string log = play.Do ("event \"" + Enemies ().First (e => e is Wolf).name + "\" Kill", "wait 1.2");
 		Assert.Contains ("APPODEAL showed an interstitial", log);
 		Assert.True (Play.Active ("Start"));
@@ -57,7 +39,7 @@ public class SceneOneTests {
 
 	[Fact]
 	public void DesignStepsReadDoubledSpacesAndSwitchEnemyTypes () {
-		Play play = Start (2);
+		Play play = Play.Level (2);
 		Enemies enemies = Play.Get<Enemies> ("Enemies");
 		Assert.Equal (new[] { true, true, false, false, false, false }, enemies.enable);
 		play.Do ("wait 3.1");
@@ -67,10 +49,8 @@ public class SceneOneTests {
 
 	[Fact]
 	public void AnAttackHitsVulnerableEnemiesOnItsSideOnly () {
-		Play play = Start (5);
-		for (int i = 0; i < 600 && !(Enemies ().Any (e => e is Wolf && e.rightSide) && Enemies ().Any (e => e is Wolf && !e.rightSide)); i++) {
-			play.Do ("wait 0.0167");
-		}
+		Play play = Play.Level (5);
+		play.Until (() => Enemies ().Any (e => e is Wolf && e.rightSide) && Enemies ().Any (e => e is Wolf && !e.rightSide));
 		Wolf left = Play.Get<Wolf> ("Wolf Left(Clone)");
 		Wolf right = Play.Get<Wolf> ("Wolf Right(Clone)");
 		play.Do ("event \"Wolf Left(Clone)\" Vunerable", "event \"Wolf Right(Clone)\" Vunerable", "event \"Wolf Right(Clone)\" Safe", "tap 0.8 0.5", "wait 0.3");
@@ -83,7 +63,7 @@ public class SceneOneTests {
 
 	[Fact]
 	public void AStackSpawnsFiveApartAndItsPassingForcesTheNextStep () {
-		Play play = Start (3);
+		Play play = Play.Level (3);
 		Enemies enemies = Play.Get<Enemies> ("Enemies");
 		play.Do ("wait 3.1");
 		float[] stack = Enemies ().Where (e => e.requireJump).Select (e => e.transform.position.y).OrderBy (y => y).ToArray ();
@@ -96,7 +76,7 @@ public class SceneOneTests {
 
 	[Fact]
 	public void StarsCountOneForTheLevelOneForFewMissesOneForAMultiKill () {
-		Play play = Start (1);
+		Play play = Play.Level (1);
 		Score score = Play.Get<Score> ("Score");
 		score.missStar = 1;
 		score.multipleStar = 3;

@@ -3,34 +3,21 @@ using UnityEngine;
 using Xunit;
 
 public class SceneSixTests {
-	static Play Start () {
-		Play play = new Play ();
-		Play.Returning ();
-		play.Do ("load Level", "wait 0.5", "tap \"Stone 16\"", "wait 1.2", "tap Start", "wait 1.6");
-		return play;
-	}
-
-	static int Count (string name) {
-		return Player.objects.Count (o => o.name == name);
-	}
-
 	/// <summary>
 	/// A ball hits the panda, which spins; a drag aims and its release fires a reflect ball.
 	/// </summary>
 	static void Fire (Play play) {
-		for (int i = 0; i < 300 && Count ("Ball(Clone)") == 0; i++) {
-			play.Do ("wait 0.0167");
-		}
+		play.Until (() => Play.Count ("Ball(Clone)") > 0);
 		play.Do ("hit Panda \"Ball Collider\"", "drag Game 0.5 0.8");
 	}
 
 	[Fact]
 	public void ReflectedBallsBringTheShipDownAndCompleteTheLevel () {
-		Play play = Start ();
+		Play play = Play.Level (16);
 		Ship ship = Play.Get<Ship> ("Ship");
-		Assert.Equal (1, Count ("Ball(Clone)"));
+		Assert.Equal (1, Play.Count ("Ball(Clone)"));
 		play.Do ("wait 3");
-		Assert.True (Count ("Torch Ship(Clone)") > 0);
+		Assert.True (Play.Count ("Torch Ship(Clone)") > 0);
 		Vector3 torch = Play.Find ("Torch Ship(Clone)").transform.position;
 		play.Do ("wait 0.5");
 		Assert.True (Play.Find ("Torch Ship(Clone)").transform.position.y > torch.y);
@@ -42,8 +29,8 @@ public class SceneSixTests {
 		Assert.All (Player.objects.Where (o => o.name == "Dot(Clone)"), d => Assert.False (d.activeSelf));
 		Assert.Equal (Play.Find ("Fire Direction").transform.eulerAngles, Play.Find ("Reflect Ball(Clone)").transform.eulerAngles);
 		play.Do ("hit \"Torch Ship(Clone)\" \"Reflect Ball Collider\"", "wait 0.1");
-		Assert.Equal (0, Count ("Reflect Ball(Clone)"));
-		Assert.True (Count ("Explosion(Clone)") > 0);
+		Assert.Equal (0, Play.Count ("Reflect Ball(Clone)"));
+		Assert.True (Play.Count ("Explosion(Clone)") > 0);
 		for (int i = 0; i < 4; i++) {
 			Fire (play);
 			play.Do ("hit Ship \"Reflect Ball Collider\"");
@@ -51,7 +38,7 @@ public class SceneSixTests {
 		Assert.Equal (0, ship.healthBar.hp);
 		Assert.Equal (0, Play.Find ("Bar").transform.localScale.x);
 		Assert.Contains ("die", Play.Get<Animator> ("Ship").triggers);
-		Assert.Equal (0, Count ("Torch Ship(Clone)"));
+		Assert.Equal (0, Play.Count ("Torch Ship(Clone)"));
 		play.Do ("wait 1.6");
 		Assert.Equal (3, Play.Get<LevelComplete> ("Level Complete").star);
 		Assert.Equal (3, PlayerPrefs.GetInt (LevelSelector.STAR_PRE + 15));
@@ -59,18 +46,18 @@ public class SceneSixTests {
 
 	[Fact]
 	public void TheShipFiresFasterAsTheFightGoesOn () {
-		Play play = Start ();
+		Play play = Play.Level (16);
 		play.Do ("wait 6");
-		int early = Count ("Ball(Clone)");
+		int early = Play.Count ("Ball(Clone)");
 		play.Do ("wait 18");
-		int before = Count ("Ball(Clone)");
+		int before = Play.Count ("Ball(Clone)");
 		play.Do ("wait 6");
-		Assert.True (Count ("Ball(Clone)") - before > early);
+		Assert.True (Play.Count ("Ball(Clone)") - before > early);
 	}
 
 	[Fact]
 	public void DamageFallsFromTheCentreToTheEdge () {
-		Play play = Start ();
+		Play play = Play.Level (16);
 		HealthBar bar = Play.Get<HealthBar> ("Health Bar");
 		foreach (float x in new[] { 0f, 1f, 2f }) {
 			Fire (play);
@@ -84,16 +71,16 @@ public class SceneSixTests {
 
 	[Fact]
 	public void AReleaseWithoutSpinFiresNothing () {
-		Play play = Start ();
+		Play play = Play.Level (16);
 		play.Do ("drag Game 0.5 0.8");
-		Assert.Equal (0, Count ("Reflect Ball(Clone)"));
+		Assert.Equal (0, Play.Count ("Reflect Ball(Clone)"));
 		Assert.Equal (0, Play.Get<Scene6GameController> ("Game").shootCount);
 	}
 
 	[Fact]
 	public void ManyShotsEarnFewerStars () {
 		foreach (int shots in new[] { 100, 121 }) {
-			Play play = Start ();
+			Play play = Play.Level (16);
 			Play.Get<Scene6GameController> ("Game").shootCount = shots;
 			for (int i = 0; i < 4; i++) {
 				Fire (play);
@@ -106,7 +93,7 @@ public class SceneSixTests {
 
 	[Fact]
 	public void ASecondBallOrATorchShipKillsThePandaAndTheSceneReloads () {
-		Play play = Start ();
+		Play play = Play.Level (16);
 		play.Do ("wait 2", "hit Panda \"Ball Collider\"", "wait 2");
 		string log = play.Do ("hit Panda \"Ball Collider\"", "wait 1.6");
 		Assert.Contains ("APPODEAL showed an interstitial", log);

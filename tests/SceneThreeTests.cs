@@ -3,13 +3,6 @@ using UnityEngine;
 using Xunit;
 
 public class SceneThreeTests {
-	static Play Start () {
-		Play play = new Play ();
-		Play.Returning ();
-		play.Do ("load Level", "wait 0.5", "tap \"Stone 7\"", "wait 1.2", "tap Start", "wait 1.6");
-		return play;
-	}
-
 	static PandaUp Panda () {
 		return Play.Get<PandaUp> ("Panda");
 	}
@@ -30,7 +23,7 @@ public class SceneThreeTests {
 
 	[Fact]
 	public void ThePandaClimbsSwipesStrikesAndCompletesTheLevel () {
-		Play play = Start ();
+		Play play = Play.Level (7);
 		float offset = Play.Y ("Main Camera") - Play.Y ("Panda");
 		play.Do ("wait 0.5");
 		Assert.True (Play.Y ("Panda") > -1.5f);
@@ -50,7 +43,7 @@ public class SceneThreeTests {
 	[Fact]
 	public void StarsFallWithMissedCoins () {
 		foreach (int missed in new[] { 0, 3, 4 }) {
-			Play play = Start ();
+			Play play = Play.Level (7);
 			Scene3Score score = Play.Get<Scene3Score> ("Score");
 			int total = Player.objects.Count (o => o.name == "Coin");
 			score.Increase (total - missed);
@@ -61,15 +54,13 @@ public class SceneThreeTests {
 
 	[Fact]
 	public void ASwipeStrikesOnlyTowardItsSideAndLanesEndAtTheEdges () {
-		Play play = Start ();
+		Play play = Play.Level (7);
 		play.Do (Swipe (false), "wait 0.3");
 		Assert.Equal (0, Panda ().xIndex);
 		play.Do (Swipe (false), "wait 0.3");
 		Assert.Equal (0, Panda ().xIndex);
 		Assert.Equal (-1.5f, Play.Find ("Panda").transform.position.x, 2);
-		for (int i = 0; i < 600 && !Player.objects.Any (o => o.GetComponent<Scene3Wolf> () != null && o.GetComponent<Scene3Wolf> ().vunerable && o.GetComponent<Scene3Wolf> ().xIndex > 0); i++) {
-			play.Do ("wait 0.0167");
-		}
+		play.Until (() => Player.objects.Any (o => o.GetComponent<Scene3Wolf> () != null && o.GetComponent<Scene3Wolf> ().vunerable && o.GetComponent<Scene3Wolf> ().xIndex > 0));
 		Scene3Wolf wolf = Player.objects.Select (o => o.GetComponent<Scene3Wolf> ()).First (w => w != null && w.vunerable && w.xIndex > 0);
 		play.Do (Swipe (false));
 		Assert.True (wolf != null);
@@ -80,7 +71,7 @@ public class SceneThreeTests {
 
 	[Fact]
 	public void AnAttackingWolfReloadsTheSceneWithTheScoreCarried () {
-		Play play = Start ();
+		Play play = Play.Level (7);
 		play.Do ("hit Panda Coin", "hit Panda Coin");
 		for (int i = 0; i < 900 && Panda ().alive; i++) {
 			play.Do ("wait 0.0167");

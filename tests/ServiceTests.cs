@@ -79,12 +79,12 @@ public class ServiceTests {
 		Vector3 start = flies[0].transform.position;
 		play.Do ("wait 8");
 		Assert.NotEqual (start, flies[0].transform.position);
-		Assert.InRange (Player.objects.Count (o => o.name == "Leaf(Clone)"), 2, 3);
+		Assert.InRange (Play.Count ("Leaf(Clone)"), 2, 3);
 		Assert.True (Player.objects.Where (o => o.name == "Leaf(Clone)").All (o => o.transform.position.x < 3));
 
 		play.Do ("load \"Scene 1\"", "wait 0.2", "tap Start");
-		Assert.Equal (6, Player.objects.Count (o => o.name == "Spark(Clone)"));
+		Assert.Equal (6, Play.Count ("Spark(Clone)"));
 		play.Do ("wait 1.1");
-		Assert.Equal (0, Player.objects.Count (o => o.name == "Spark(Clone)"));
+		Assert.Equal (0, Play.Count ("Spark(Clone)"));
 	}
 }

@@ -108,7 +108,7 @@ namespace UnityEngine {
 				StartAll ();
 				BroadcastAll ("Update");
 				foreach (Routine r in routines.ToArray ()) {
-					if (routines.Contains (r) && r.frame < frame && time () >= r.wake - 0.0001f) {
+					if (routines.Contains (r) && r.frame < frame && Time.time >= r.wake - 0.0001f) {
 						Step (r);
 					}
 				}
@@ -121,10 +121,6 @@ namespace UnityEngine {
 			});
 			t.Start (mainThread);
 			mainThread.Drain ();
-		}
-
-		static float time () {
-			return Time.time;
 		}
 
 		static void StartAll () {
@@ -212,7 +208,7 @@ namespace UnityEngine {
 			}
 			r.frame = frame;
 			WaitForSeconds w = r.body.Current as WaitForSeconds;
-			r.wake = time () + (w == null ? 0 : w.seconds);
+			r.wake = Time.time + (w == null ? 0 : w.seconds);
 		}
 
 		internal static void Activate (GameObject g, bool active) {
@@ -229,6 +225,9 @@ namespace UnityEngine {
 			});
 		}
 
+		/// <summary>
+		/// The object and its active children; while a scene is built, every child.
+		/// </summary>
 		static void Walk (GameObject g, Action<GameObject> action) {
 			action (g);
 			foreach (Transform child in g.transform.children.ToArray ()) {
