@@ -17,7 +17,7 @@ public class AppodealController {
 
 	public static void GetConfig () {
 		ParseConfig.GetAsync().ContinueWith(t => {
-			if (!t.IsCompleted) {
+			if (t.IsFaulted) {
 				Debug.Log("Failed to retrieve Parse config");
 				// On failure the last cached config is used, which may be null.
 				config = ParseConfig.CurrentConfig;

@@ -10,7 +10,7 @@ public class CountDownTime : MonoBehaviour {
     /// <summary>
     /// One hour is 36,000,000,000 ticks, so the duration equals hoursToUnlockFBShare hours.
     /// </summary>
-    private long duration = (long)FacebookController.hoursToUnlockFBShare * (long)36000000000L;
+    private long duration { get { return (long)FacebookController.hoursToUnlockFBShare * (long)36000000000L; } }
 
 
     public MainDialog dialog;

@@ -46,8 +46,7 @@ public class StarRating : MonoBehaviour {
 	}
 	
 	public void LoadRating () {
-		// This local shadows the field, so loading only recolours and leaves value unchanged.
-		int value = PlayerPrefs.GetInt (KEY_RATING);
+		value = PlayerPrefs.GetInt (KEY_RATING);
 		
 		// Clamped so a stored value above the star count cannot index past the list.
 		value = Mathf.Min (stars.Count, value);

@@ -23,6 +23,7 @@ public class DialogTests {
 		PlayerPrefs.SetString (Butterfly.KEY_RATING_TIME, "1");
 		play.Do ("load Level", "wait 0.5");
 		Assert.False (Play.Active ("Dialog"));
+		Assert.Contains ("OpenURL https://example.com/fanpage", play.Do ("tap Butterfly", "tap Rate", "tap Submit"));
 	}
 
 	static Play Menu () {
@@ -86,7 +87,7 @@ public class DialogTests {
 	}
 
 	/// <summary>
-	/// A launch with the sharing wait over, prefs kept in the file, opening the share menu.
+	/// A launch with the sharing wait over, prefs and the account's posts kept in files.
 	/// </summary>
 	static Play Launch (string prefs, string privacy) {
 		Play play = new Play ();
@@ -94,6 +95,7 @@ public class DialogTests {
 		File.WriteAllText (config, File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "config.json")).Replace ("\"HoursToUnlockFBShare\": 24", "\"HoursToUnlockFBShare\": 0"));
 		Environment.SetEnvironmentVariable ("PARSE_CONFIG", config);
 		Environment.SetEnvironmentVariable ("PLAYERPREFS", prefs);
+		Environment.SetEnvironmentVariable ("FB_POSTS", prefs + ".posts");
 		Environment.SetEnvironmentVariable ("FB_SHARE_PRIVACY", privacy);
 		Play.Returning ();
 		play.Do ("load Level", "wait 0.5");
@@ -113,9 +115,19 @@ public class DialogTests {
 		Assert.Equal ("purchased", Play.Text ("Price Remove Ads"));
 
 		play = Launch (prefs, null);
+		Assert.False (Play.Active ("Dialog"));
+		Assert.True (FacebookController.POST_SHARED);
+
+		File.WriteAllText (prefs + ".posts", File.ReadAllText (prefs + ".posts").Replace ("EVERYONE", "SELF"));
+		play = Launch (prefs, null);
 		Assert.True (Play.Active ("Menu FB Share"));
-		Assert.StartsWith ("Your post maybe deleted", Play.Text ("Share Error"));
+		Assert.Contains ("\"Only me\"", Play.Text ("Share Error"));
 		Assert.Equal (0, PlayerPrefs.GetInt (FacebookController.KEY_PUBLIC_POST_SHARED));
+
+		File.WriteAllText (prefs + ".posts", "");
+		PlayerPrefs.SetInt (FacebookController.KEY_PUBLIC_POST_SHARED, 1);
+		play = Launch (prefs, null);
+		Assert.StartsWith ("Your post maybe deleted", Play.Text ("Share Error"));
 	}
 
 	[Fact]
@@ -133,6 +145,6 @@ public class DialogTests {
 		Play play = Menu ();
 		play.Do ("tap \"FB Share\"", "wait 1");
 		Assert.True (Play.Active ("Menu FB Share Waiting"));
-		Assert.Matches ("^1d 23h 59m 5[0-9]s$", Play.Text ("Countdown"));
+		Assert.Matches ("^0d 23h 59m 5[0-9]s$", Play.Text ("Countdown"));
 	}
 }

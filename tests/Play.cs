@@ -17,7 +17,7 @@ public class Play {
 	Host host = new Host ();
 
 	public Play () {
-		foreach (string name in new[] { "PLAYERPREFS", "PARSE_CONFIG", "FB_SHARE_PRIVACY" }) {
+		foreach (string name in new[] { "PLAYERPREFS", "PARSE_CONFIG", "FB_SHARE_PRIVACY", "FB_POSTS" }) {
 			Environment.SetEnvironmentVariable (name, null);
 		}
 		foreach (object[] s in initial) {

@@ -38,7 +38,9 @@ public class ServiceTests {
 
 		play = new Play ();
 		System.Environment.SetEnvironmentVariable ("PARSE_CONFIG", "/nonexistent/config.json");
-		play.Do ("load Level", "wait 0.5");
+		log = play.Do ("load Level", "wait 0.5");
+		Assert.Contains ("Failed to retrieve Parse config", log);
+		Assert.DoesNotContain ("Exception", log);
 		Assert.Null (AppodealController.config);
 		Assert.Equal (48, FacebookController.hoursToUnlockFBShare);
 	}

@@ -1,8 +1,10 @@
-// Stand-in for the Facebook SDK for Unity (a sign-in and social service): one account, posts kept
-// in memory for this run, each shared with the privacy that FB_SHARE_PRIVACY names (EVERYONE
-// unless set), as the account would choose in the share dialog.
+// Stand-in for the Facebook SDK for Unity (a sign-in and social service): one account whose posts
+// are kept in the plain-text file that FB_POSTS names (in memory without it), each shared with the
+// privacy that FB_SHARE_PRIVACY names (EVERYONE unless set), as the account would choose in the
+// share dialog.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Text.Json;
 using System.Threading.Tasks;
 
@@ -48,10 +50,31 @@ namespace Facebook.Unity {
 	public static class FB {
 		internal static string userId = "10001";
 		static string email = "player@example.com";
-		static Dictionary<string, string> posts = new Dictionary<string, string> ();
+		static Dictionary<string, string[]> posts;
 		static Dictionary<string, string> descriptions = new Dictionary<string, string> {
 			{ "EVERYONE", "Public" }, { "ALL_FRIENDS", "Your friends" }, { "FRIENDS_OF_FRIENDS", "Friends of friends" }, { "SELF", "Only me" }
 		};
+
+		/// <summary>
+		/// One line a post: its id, privacy and whether it is hidden (true/false), tab-separated.
+		/// </summary>
+		static Dictionary<string, string[]> Posts {
+			get {
+				if (posts == null) {
+					posts = new Dictionary<string, string[]> ();
+					string file = Environment.GetEnvironmentVariable ("FB_POSTS");
+					if (!string.IsNullOrEmpty (file) && File.Exists (file)) {
+						foreach (string line in File.ReadAllLines (file)) {
+							string[] fields = line.Split ('\t');
+							if (fields.Length == 3) {
+								posts[fields[0]] = new string[] { fields[1], fields[2] };
+							}
+						}
+					}
+				}
+				return posts;
+			}
+		}
 
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn { get; private set; }
@@ -74,9 +97,13 @@ namespace Facebook.Unity {
 
 		public static void FeedShare (string toId, Uri link, string linkName, string linkCaption, string linkDescription, Uri picture, string mediaSource, FacebookDelegate<IShareResult> callback) {
 			string privacy = Environment.GetEnvironmentVariable ("FB_SHARE_PRIVACY");
-			string id = userId + "_" + (posts.Count + 1);
-			posts[id] = string.IsNullOrEmpty (privacy) ? "EVERYONE" : privacy;
-			Console.WriteLine ("FACEBOOK posted " + id + " (" + posts[id] + "): " + linkName + " " + link);
+			string id = userId + "_" + DateTime.UtcNow.Ticks;
+			Posts[id] = new string[] { string.IsNullOrEmpty (privacy) ? "EVERYONE" : privacy, "false" };
+			string file = Environment.GetEnvironmentVariable ("FB_POSTS");
+			if (!string.IsNullOrEmpty (file)) {
+				File.AppendAllText (file, id + "\t" + Posts[id][0] + "\tfalse\n");
+			}
+			Console.WriteLine ("FACEBOOK posted " + id + " (" + Posts[id][0] + "): " + linkName + " " + link);
 			callback (new Result (new Dictionary<string, object> { { "postId", id } }));
 		}
 
@@ -89,12 +116,12 @@ namespace Facebook.Unity {
 			Result result;
 			if (path == "me") {
 				result = new Result (new Dictionary<string, object> { { "id", userId }, { "email", email } });
-			} else if (posts.ContainsKey (path)) {
-				string privacy = posts[path];
+			} else if (Posts.ContainsKey (path)) {
+				string privacy = Posts[path][0];
 				string description;
 				descriptions.TryGetValue (privacy, out description);
 				Dictionary<string, object> p = new Dictionary<string, object> { { "value", privacy }, { "description", description ?? privacy } };
-				result = new Result (new Dictionary<string, object> { { "id", path }, { "privacy", p }, { "is_hidden", false } });
+				result = new Result (new Dictionary<string, object> { { "id", path }, { "privacy", p }, { "is_hidden", Posts[path][1] == "true" } });
 			} else {
 				result = new Result (new Dictionary<string, object> ());
 				result.Error = "Unsupported get request. Object with ID '" + path + "' does not exist";
