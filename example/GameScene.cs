@@ -46,6 +46,7 @@ public class GameScene {
 		complete.thrower = Prefab (thrown);
 		ContinueButton next = Button<ContinueButton> ("Continue", board, 0, -2, spark);
 		next.nextLevel = "Level";
+		next.startButton = start;
 		complete.continueButton = next.gameObject.Off ();
 		completedText = Text ("Level Completed Text", board, 0, 2);
 		MapScene.Services (screen);

@@ -91,6 +91,17 @@ public static class SceneSix {
 		g.Sprite (0.4f, 0.4f);
 		GameObject c = Obj (name + " Collider", g).Tag (tag);
 		c.Add<CircleCollider2D> ().isTrigger = true;
+		g.Add<Flight> ();
 		return Prefab (g);
+	}
+}
+
+/// <summary>
+/// Carries a fired ball the way it is turned at a steady speed, as its flight clip would.
+/// </summary>
+public class Flight : MonoBehaviour {
+	void FixedUpdate () {
+		float a = transform.eulerAngles.z / Mathf.Rad2Deg;
+		transform.position += new Vector3 (-Mathf.Sin (a), Mathf.Cos (a), 0) * 5 * Time.fixedDeltaTime;
 	}
 }

@@ -33,6 +33,7 @@ public class Enemies : MonoBehaviour {
 		lastRockPosition = -1;
 		colapseTrigger = false;
 		colapseGenerateTime = -1;
+		endDesign = false;
 	}
 
 	public void EndDesign(){

@@ -30,6 +30,9 @@ public class SceneFiveTests {
 		Assert.Equal (star, PlayerPrefs.GetInt (LevelSelector.STAR_PRE + 12));
 		play.Do ("tap Game");
 		Assert.Equal ("go", Boat ().triggers.Last ());
+		PlayerPrefs.SetInt ("Reload", 2);
+		play.Do ("event \"Level Complete\" ShowMarks", "wait 2", "tap Continue", "wait 1.2");
+		Assert.Equal (0, PlayerPrefs.GetInt ("Reload"));
 	}
 
 	[Fact]

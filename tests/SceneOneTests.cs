@@ -38,6 +38,21 @@ public class SceneOneTests {
 	}
 
 	[Fact]
+	public void AFallAfterTheDesignEndsLeavesTheNextRunToPlay () {
+		Play play = Play.Level (5);
+		play.Do ("wait 6.5");
+		Assert.True (Play.Get<Enemies> ("Enemies").endDesign);
+		play.Do ("tap 0.8 0.5", "wait 3");
+		Assert.True (Play.Active ("Start"));
+		play.Do ("tap Start", "wait 1.6");
+		Enemy wolf = Enemies ().First (e => e is Wolf);
+		play.Do ("event \"" + wolf.name + "\" Vunerable", wolf.rightSide ? "tap 0.8 0.5" : "tap 0.2 0.5", "wait 0.1");
+		Assert.True (wolf == null);
+		Assert.False (Play.Get<Animator> ("Level Complete").bools.ContainsKey ("open"));
+		Assert.Equal (0, PlayerPrefs.GetInt (LevelSelector.STAR_PRE + 4));
+	}
+
+	[Fact]
 	public void DesignStepsReadDoubledSpacesAndSwitchEnemyTypes () {
 		Play play = Play.Level (2);
 		Enemies enemies = Play.Get<Enemies> ("Enemies");

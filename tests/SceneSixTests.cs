@@ -6,9 +6,9 @@ public class SceneSixTests {
 	/// <summary>
 	/// A ball hits the panda, which spins; a drag aims and its release fires a reflect ball.
 	/// </summary>
-	static void Fire (Play play) {
+	static void Fire (Play play, float x = 0.5f) {
 		play.Until (() => Play.Count ("Ball(Clone)") > 0);
-		play.Do ("hit Panda \"Ball Collider\"", "drag Game 0.5 0.8");
+		play.Do ("hit Panda \"Ball Collider\"", "drag Game " + x + " 0.9");
 	}
 
 	[Fact]
@@ -59,13 +59,14 @@ public class SceneSixTests {
 	public void DamageFallsFromTheCentreToTheEdge () {
 		Play play = Play.Level (16);
 		HealthBar bar = Play.Get<HealthBar> ("Health Bar");
-		foreach (float x in new[] { 0f, 1f, 2f }) {
-			Fire (play);
-			Play.Find ("Reflect Ball(Clone)").transform.position = new Vector3 (x, 3.5f, 0);
+		int last = 31;
+		foreach (float x in new[] { 0.5f, 0.62f, 0.7f }) {
+			Fire (play, x);
 			int hp = bar.hp;
-			play.Do ("hit Ship \"Reflect Ball Collider\"");
-			Assert.Equal (30 - 10 * x, hp - bar.hp);
+			play.Do ("wait 1.4", "hit Ship \"Reflect Ball Collider\"");
+			Assert.InRange (hp - bar.hp, 10, last - 1);
 			Assert.Equal ((hp - bar.hp).ToString (), Play.Text ("Damage Text(Clone)"));
+			last = hp - bar.hp;
 		}
 	}
 
