@@ -36,14 +36,14 @@ public static class MapScene {
 
 		GameObject lockObject = Obj ("Locked", null, 0, 5);
 		Locked locked = lockObject.Add<Locked> ();
-		locked.sequence = new int[] { 6, 3, 3, 3, 1 };
-		locked.y = new float[] { 5, 11, 17, 23, 26 };
+		locked.sequence = new int[] { 6, 3, 3, 3, 1, 3 };
+		locked.y = new float[] { 5, 11, 17, 23, 26, 26 };
 		locked.touch = floating;
 		locked.testI = -1;
 		locked.finishAll = Text ("Finish All", lockObject, 0, 0, "Finish the levels below to go on").gameObject;
 		locked.unlockIn = Text ("Unlock In", lockObject, 0, 0, "Next levels unlock in").gameObject;
 		locked.timer = Text ("Timer", locked.unlockIn, 0, -0.5f);
-		locked.moreLevels = Text ("More Levels", lockObject, 0, 0, "More levels coming soon").gameObject;
+		locked.moreLevels = Text ("More Levels", lockObject, 0, 0, "More levels coming soon").gameObject.Off ();
 
 		Obj ("Reset Stars", null, -2.4f, -4.6f).Add<ResetAchievement> ().gameObject.Box ();
 		Obj ("Reset Timers", null, 2.4f, -4.6f).Add<ResetTimer> ().gameObject.Box ();
@@ -119,9 +119,6 @@ public static class MapScene {
 		FarObject hills = Obj ("Far Hills", null, 0, 2, 5).Add<FarObject> ();
 		hills.cam = map;
 		hills.distance = 0.5f;
-		FarObjectHorizontal clouds = Obj ("Far Clouds", null, 0, 6, 6).Add<FarObjectHorizontal> ();
-		clouds.cam = map;
-		clouds.distance = 0.3f;
 
 		GameObject firefly = Obj ("Firefly");
 		firefly.Sprite (0.1f, 0.1f);

@@ -11,6 +11,9 @@ public static class SceneFive {
 		boatObject.Add<Animator> ();
 		GameObject cam = Obj ("Main Camera", boatObject, 0, 3, -10);
 		AudioSource music = GameScene.Camera (cam);
+		FarObjectHorizontal clouds = Obj ("Far Clouds", null, 0, 6, 6).Add<FarObjectHorizontal> ();
+		clouds.cam = cam;
+		clouds.distance = 0.3f;
 
 		GameObject coinRow = Group ("Coin Row", 1, 3);
 		for (int i = 0; i < 3; i++) {

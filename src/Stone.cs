@@ -57,13 +57,14 @@ public class Stone : MonoBehaviour {
 	}
 	
 	void OnMouseDown () {
-		lastPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		lastPos = Camera.main.ScreenToWorldPoint (Input.mousePosition) - Camera.main.transform.position;
 	}
 	
 	void OnMouseUp () {
-		Vector3 currentPos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		Vector3 currentPos = Camera.main.ScreenToWorldPoint (Input.mousePosition) - Camera.main.transform.position;
 		currentPos -= lastPos;
-		// Under 0.1 world units of movement counts as a tap, so map drags do not open levels.
+		// Under 0.1 units of movement on screen counts as a tap, so map drags do not open levels;
+		// the camera's position is taken off because it follows the finger.
 		if (currentPos.magnitude < 0.1f && scene != string.Empty) {
 			LevelSelector.level = levelIndex;
 			Application.LoadLevel (scene);

@@ -20,7 +20,7 @@ public class MapTests {
 		PlayerPrefs.SetInt (LevelSelector.STAR_PRE + 0, 2);
 		play.Do ("load Level", "wait 0.5");
 		Assert.Equal ("2 Stars(Clone)", Find ("Stone 1").transform.GetChild (0).gameObject.name);
-		string log = play.Do ("drag \"Stone 3\" 0.5 0.9", "wait 0.5");
+		string log = play.Do ("drag \"Stone 2\" 0.5 0.6", "wait 0.5");
 		Assert.DoesNotContain ("Scene 1", log);
 		log = play.Do ("tap \"Stone 2\"", "wait 1.5");
 		Assert.Equal (1, LevelSelector.level);
@@ -42,6 +42,7 @@ public class MapTests {
 		play.Do ("load Level", "wait 1.5");
 		Assert.True (Play.Active ("Unlock In"));
 		Assert.Matches ("^1h 59m 5[0-9]s$", Play.Text ("Timer"));
+		Assert.False (Play.Active ("More Levels"));
 		Assert.Equal (5, Play.Y ("Locked"));
 
 		PlayerPrefs.SetString (LevelSelector.UNLOCK_TIMER_PRE + 2, DateTime.UtcNow.AddHours (-3).Ticks.ToString ());
@@ -49,6 +50,16 @@ public class MapTests {
 		Assert.True (Play.Active ("Finish All"));
 		Assert.False (Play.Active ("Unlock In"));
 		Assert.Equal (11, Play.Y ("Locked"));
+
+		for (int i = 0; i < 16; i++) {
+			PlayerPrefs.SetInt (LevelSelector.STAR_PRE + i, 1);
+			PlayerPrefs.SetInt (LevelSelector.PREUNLOCK_PRE + i, 1);
+			PlayerPrefs.SetString (LevelSelector.UNLOCK_TIMER_PRE + i, DateTime.UtcNow.AddHours (-3).Ticks.ToString ());
+		}
+		string log = play.Do ("load Level", "wait 0.5", "drag 0.1 0.9 0.1 0.1", "wait 3");
+		Assert.DoesNotContain ("Exception", log);
+		Assert.True (Play.Active ("More Levels"));
+		Assert.True (Play.Y ("Map") >= 13.5f);
 	}
 
 	[Fact]

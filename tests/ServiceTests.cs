@@ -84,9 +84,13 @@ public class ServiceTests {
 		Assert.InRange (Play.Count ("Leaf(Clone)"), 2, 3);
 		Assert.True (Player.objects.Where (o => o.name == "Leaf(Clone)").All (o => o.transform.position.x < 3));
 
-		play.Do ("load \"Scene 1\"", "wait 0.2", "tap Start");
+		play.Do ("load \"Scene 5\"", "wait 0.2", "tap Start");
 		Assert.Equal (6, Play.Count ("Spark(Clone)"));
 		play.Do ("wait 1.1");
 		Assert.Equal (0, Play.Count ("Spark(Clone)"));
+		play.Do ("wait 1");
+		float x = Play.Find ("Main Camera").transform.position.x;
+		Assert.True (x > 0.5f);
+		Assert.Equal (x * 0.3f, Play.Find ("Far Clouds").transform.position.x, 2);
 	}
 }
