@@ -6,7 +6,7 @@ public class SceneSixTests {
 	/// <summary>
 	/// A ball hits the panda, which spins; a drag aims and its release fires a reflect ball.
 	/// </summary>
-	static void Fire (Play play, float x = 0.5f) {
+	static void Fire (Play play, string x = "0.5") {
 		play.Until (() => Play.Count ("Ball(Clone)") > 0);
 		play.Do ("hit Panda \"Ball Collider\"", "drag Game " + x + " 0.9");
 	}
@@ -60,7 +60,7 @@ public class SceneSixTests {
 		Play play = Play.Level (16);
 		HealthBar bar = Play.Get<HealthBar> ("Health Bar");
 		int last = 31;
-		foreach (float x in new[] { 0.5f, 0.62f, 0.7f }) {
+		foreach (string x in new[] { "0.5", "0.62", "0.7" }) {
 			Fire (play, x);
 			int hp = bar.hp;
 			play.Do ("wait 1.4", "hit Ship \"Reflect Ball Collider\"");
