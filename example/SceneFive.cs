@@ -5,16 +5,6 @@ using static Make;
 
 public static class SceneFive {
 	public static void Build () {
-		GameObject boatObject = Obj ("Boat", null, 0, -3);
-		boatObject.Body (0);
-		boatObject.Box (0.8f, 1.2f, true);
-		boatObject.Add<Animator> ();
-		GameObject cam = Obj ("Main Camera", boatObject, 0, 3, -10);
-		AudioSource music = GameScene.Camera (cam);
-		FarObjectHorizontal clouds = Obj ("Far Clouds", null, 0, 6, 6).Add<FarObjectHorizontal> ();
-		clouds.cam = cam;
-		clouds.distance = 0.3f;
-
 		GameObject coinRow = Group ("Coin Row", 1, 3);
 		for (int i = 0; i < 3; i++) {
 			GameObject coin = Obj ("Coin", coinRow, i - 1, 0).Tag ("coin");
@@ -41,6 +31,16 @@ public static class SceneFive {
 			group.levels[i].length = 5 + 3 * i;
 			group.levels[i].enemies = i == 0 ? new GameObject[] { coinRow, coinRow, thorns } : new GameObject[] { coinRow, thorns, pool };
 		}
+
+		GameObject boatObject = Obj ("Boat", null, 0, -3);
+		boatObject.Body (0);
+		boatObject.Box (0.8f, 1.2f, true);
+		boatObject.Add<Animator> ();
+		GameObject cam = Obj ("Main Camera", boatObject, 0, 3, -10);
+		AudioSource music = GameScene.Camera (cam);
+		FarObjectHorizontal clouds = Obj ("Far Clouds", null, 0, 6, 6).Add<FarObjectHorizontal> ();
+		clouds.cam = cam;
+		clouds.distance = 0.3f;
 
 		PandaBoat boat = boatObject.Add<PandaBoat> ();
 		boat.v = new Vector2 (1.5f, 3);

@@ -37,10 +37,14 @@ public class SceneFiveTests {
 
 	[Fact]
 	public void ACrocodileLungesSinksTheBoatAndTheSceneReloadsWithTheScore () {
-		Play play = Play.Level (14);
+		Play play = new Play ();
+		Play.Returning ();
+		PlayerPrefs.SetInt ("Reload", 2);
+		string log = play.Do ("load Level", "wait 0.5", "tap \"Stone 15\"", "wait 1.2", "tap Start", "wait 1.6");
+		Assert.Contains ("GA event: Score / Level 5-3 / 2 / 0", log);
 		play.Do ("hit Boat Coin");
 		play.Until (() => Play.Find ("Crocodile") != null);
-		string log = play.Do ("hit Boat Crocodile", "wait 0.2");
+		log = play.Do ("hit Boat Crocodile", "wait 0.2");
 		Assert.Contains ("APPODEAL showed an interstitial", log);
 		Assert.Contains ("kill", Play.Get<Animator> ("Crocodile").triggers);
 		Assert.True (Play.Get<Animator> ("Crocodile Pool(Clone)").stopped);
