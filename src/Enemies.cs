@@ -41,7 +41,8 @@ public class Enemies : MonoBehaviour {
 		endDesign = true;
 
 		// If no enemies remain when the design ends, the level completes at once, and otherwise it
-		// completes on the attack that clears the last one.
+		// completes on the attack that clears the last one. Enemies already destroyed do not count.
+		list.RemoveAll(e => e == null);
 		if( list.Count == 0)
 		{
 			game.level.LevelComplete();

@@ -119,10 +119,9 @@ public class Locked : MonoBehaviour {
 				finishAll.SetActive (false);
 				unlockIn.SetActive (true);
 				
-				// DateTime of the remaining ticks shows hours only up to 23; longer waits wrap
-				// around in the display.
+				// Hours are counted from the whole remaining ticks, so waits past a day show in full.
 				DateTime d = new DateTime (duration);
-				timer.text = d.Hour + "h " + d.Minute + "m " + d.Second + "s";
+				timer.text = (duration / 36000000000L) + "h " + d.Minute + "m " + d.Second + "s";
 				StartCoroutine ("UpdateTimer");
 				
 				// While the wait runs, the group is not yet counted as open, so the view stays one
@@ -187,7 +186,7 @@ public class Locked : MonoBehaviour {
 			}
 			
 			DateTime d = new DateTime (duration);
-			timer.text = d.Hour + "h " + d.Minute + "m " + d.Second + "s";
+			timer.text = (duration / 36000000000L) + "h " + d.Minute + "m " + d.Second + "s";
 			
 			//Wait
 			yield return new WaitForSeconds (1f);

@@ -118,7 +118,7 @@ public class PandaSnow : MonoBehaviour {
 	public void AddStar () {
 		star++;
 		GameObject g = Instantiate (starText) as GameObject;
-		Vector3 pos = g.transform.position;
+		Vector3 pos = transform.position;
 		pos.y += 1;
 		g.transform.position = pos;
 	}

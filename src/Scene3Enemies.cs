@@ -105,7 +105,7 @@ public class Scene3Enemies : MonoBehaviour
         }
         i = 0;            
         // After the strikes, any enemy still within 1.5 units attacks and ends the run.
-        while (i < enemies.Count && enemies[i].transform.position.y - panda.transform.position.y < 1.5f) 
+        while (panda.alive && i < enemies.Count && enemies[i].transform.position.y - panda.transform.position.y < 1.5f) 
         {
             enemies[i].Attack(panda.transform.position);
             panda.Die();
