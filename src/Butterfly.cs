@@ -1,6 +1,4 @@
 using UnityEngine;
-using Grow.Highway;
-using Soomla.Store;
 using System;
 
 public class Butterfly : MonoBehaviour {

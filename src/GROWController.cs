@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Soomla.Store;
-using Soomla;
 
 public class GROWController : MonoBehaviour {
 

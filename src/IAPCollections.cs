@@ -1,4 +1,3 @@
-using Soomla;
 using Soomla.Store;
 
 

@@ -1,7 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
-using Parse;
-using UnityEngine.UI;
 using UnityEngine;
 public class PandaUp : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Parse;
 public class Scene3Enemies : MonoBehaviour
 {
     public Transform cam;

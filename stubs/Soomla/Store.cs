@@ -6,9 +6,6 @@ using System.Runtime.CompilerServices;
 
 [assembly: InternalsVisibleTo ("Tests")]
 
-namespace Soomla {
-}
-
 namespace Soomla.Store {
 	public class PurchaseWithMarket {
 		public string ProductId;
