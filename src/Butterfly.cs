@@ -87,7 +87,7 @@ public class Butterfly : MonoBehaviour {
 
 			}
 			else{
-				Debug.Log("Waiting to show rating. " + ( (askDuration) - ((System.DateTime.UtcNow.Ticks - start)) ) / 10000000 + "s left");
+				Debug.Log("Waiting to show rating. " + (askDuration - (System.DateTime.UtcNow.Ticks - start)) / 10000000 + "s left");
 			}
 		}
 

@@ -20,7 +20,7 @@ public class Crocodile : MonoBehaviour {
 		toPos = target.transform.position;
 		startTime = Time.time;
 		Vector3 rot = transform.eulerAngles;
-		Vector3 dif = (toPos - startPos);
+		Vector3 dif = toPos - startPos;
 		// Atan2 gives the heading from +x; the +90 offset rotates the sprite to face the target.
 		rot.z = Mathf.Rad2Deg * Mathf.Atan2 (dif.y, dif.x) + 90;
 		transform.eulerAngles = rot;

@@ -16,8 +16,8 @@ public class DeathEffect : MonoBehaviour {
 	void Start () {
         // Inspector angles are degrees; after this the fields hold radians, so this runs only
         // once.
-        fromAngle = fromAngle / 180 * 3.1415927F;
-        toAngle = toAngle / 180 * 3.1415927F;
+        fromAngle = fromAngle / 180 * Mathf.PI;
+        toAngle = toAngle / 180 * Mathf.PI;
         for(int i = 0; i < bodies.Length; i++)
         {
             // Direction, force and spin are drawn independently for each body within their ranges.

@@ -17,7 +17,7 @@ public class Focus : MonoBehaviour {
         Vector3 dif = panda.position - transform.position;
         // Degrees toward the panda, less defaultAngle; e.g. panda straight above with defaultAngle
         // 90 adds 0. Added to the start rotation, not accumulated.
-        float a = Mathf.Atan2(dif.y, dif.x) / 3.1415927F * 180 - defaultAngle;
+        float a = Mathf.Atan2(dif.y, dif.x) / Mathf.PI * 180 - defaultAngle;
         Vector3 aa = angle;
         aa.z += a;
         transform.eulerAngles = aa;

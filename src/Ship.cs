@@ -26,7 +26,7 @@ public class Ship : MonoBehaviour {
 	private float width;
 
 	void Start () {
-		width = (GetComponent<SpriteRenderer> ()).bounds.size.x;
+		width = GetComponent<SpriteRenderer> ().bounds.size.x;
 	}
 
 	void OnTriggerEnter2D (Collider2D col) {
@@ -66,7 +66,7 @@ public class Ship : MonoBehaviour {
 	/// Runs until the object is destroyed; each explosion is parented so it goes with the ship.
 	/// </summary>
 	IEnumerator DieAnimation () {
-		Bounds bounds = (GetComponent<SpriteRenderer> ().bounds);
+		Bounds bounds = GetComponent<SpriteRenderer> ().bounds;
 		while (true) {
 			GameObject obj = Instantiate(explosion) as GameObject;
 			Vector3 pos = obj.transform.position;
