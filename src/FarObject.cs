@@ -5,13 +5,13 @@ public class FarObject : MonoBehaviour {
 	public GameObject cam;
 	public float distance;
 
-	private float different;
-	private float pandaY;
+	private float offset;
+	private float startCamY;
 	// Use this for initialization
 	void Start () {
-		different = transform.position.y - cam.transform.position.y;
+		offset = transform.position.y - cam.transform.position.y;
 
-		pandaY = cam.transform.position.y;
+		startCamY = cam.transform.position.y;
 	}
 	
 	// Update is called once per frame
@@ -20,7 +20,7 @@ public class FarObject : MonoBehaviour {
 		Vector3 v = transform.position;
 		// A distance of 1 moves with the camera and 0 stays fixed, so values in between give
 		// parallax.
-		v.y = pandaY + ( cam.transform.position.y - pandaY ) * distance + different;
+		v.y = startCamY + ( cam.transform.position.y - startCamY ) * distance + offset;
 		transform.position = v;
 	}
 }

@@ -5,14 +5,14 @@ public class FarObjectHorizontal : MonoBehaviour {
 	public GameObject cam;
 	public float distance;
 	
-	private float different;
-	private float pandaX;
+	private float offset;
+	private float startCamX;
 	
 	// Use this for initialization
 	void Start () {
-		different = transform.position.x - cam.transform.position.x;
+		offset = transform.position.x - cam.transform.position.x;
 		
-		pandaX = cam.transform.position.x;
+		startCamX = cam.transform.position.x;
 	}
 	
 	// Update is called once per frame
@@ -20,7 +20,7 @@ public class FarObjectHorizontal : MonoBehaviour {
 		
 		Vector3 v = transform.position;
 		// Same parallax as FarObject, applied on the x axis.
-		v.x = pandaX + ( cam.transform.position.x - pandaX ) * distance + different;
+		v.x = startCamX + ( cam.transform.position.x - startCamX ) * distance + offset;
 		transform.position = v;
 	}
 }

@@ -18,8 +18,8 @@ public class Focus : MonoBehaviour {
         // Degrees toward the panda, less defaultAngle; e.g. panda straight above with defaultAngle
         // 90 adds 0. Added to the start rotation, not accumulated.
         float a = Mathf.Atan2(dif.y, dif.x) / Mathf.PI * 180 - defaultAngle;
-        Vector3 aa = angle;
-        aa.z += a;
-        transform.eulerAngles = aa;
+        Vector3 rot = angle;
+        rot.z += a;
+        transform.eulerAngles = rot;
 	}
 }

@@ -58,7 +58,7 @@ public class Level : MonoBehaviour {
 	}
 	
 	void Update() {
-		//Return if the desgin is not open
+		//Return if the design is not open
 		if (design.Length == 0) return;
 		
 		if (startTime != -1) {

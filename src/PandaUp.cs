@@ -88,21 +88,21 @@ public class PandaUp : MonoBehaviour
     {
 	    if (!alive) return;
         if (fromTimeX != -1) {
-            Vector3 vector3 = transform.position;
+            Vector3 pos = transform.position;
             // SmoothStep clamps its input, so the x position stays at toX even when a frame runs
             // past the end.
-            vector3.x = Mathf.SmoothStep(fromX, toX, (Time.time - fromTimeX) / durationX);
-            transform.position = vector3;
+            pos.x = Mathf.SmoothStep(fromX, toX, (Time.time - fromTimeX) / durationX);
+            transform.position = pos;
             // Vertical speed is set again on each frame so the climb keeps its pace during a lane
             // move.
             body.velocity = new Vector2(0, speed);
             if ((Time.time - fromTimeX) / durationX > 1)  fromTimeX = -1;
         }
         if (fromTimeP != -1) {
-            Vector3 vector3 = transform.position;
-            vector3.x = Mathf.SmoothStep(fromPos.x, toPos.x, (Time.time - fromTimeP) / durationP);
-            vector3.y = Mathf.SmoothStep(fromPos.y, toPos.y, (Time.time - fromTimeP) / durationP);
-            transform.position = vector3;
+            Vector3 pos = transform.position;
+            pos.x = Mathf.SmoothStep(fromPos.x, toPos.x, (Time.time - fromTimeP) / durationP);
+            pos.y = Mathf.SmoothStep(fromPos.y, toPos.y, (Time.time - fromTimeP) / durationP);
+            transform.position = pos;
             if ((Time.time - fromTimeP) / durationP > 1) {
                 fromTimeP = -1;
                 // The climb restarts only once the lunge has reached the enemy.

@@ -155,21 +155,21 @@ public class Scene3Enemies : MonoBehaviour
         {
             length--;
             GameObject spawn = (GameObject)Instantiate(enemyList[Random.Range(0, enemyList.Length)]);
-            Scene3Enemy s3e = spawn.GetComponent<Scene3Enemy>();
+            Scene3Enemy enemy = spawn.GetComponent<Scene3Enemy>();
             Vector3 pos = spawn.transform.position;
             pos.y = spawnY;
             int xIndex = Random.Range(0, spawnX.Length);
             // Full width enemies are centred, but still keep a random lane index.
-            pos.x = s3e.fullWidth ? 0 : spawnX[xIndex];
+            pos.x = enemy.fullWidth ? 0 : spawnX[xIndex];
             spawn.transform.position = pos;
             spawn.transform.parent = transform;
             spawnY += distance;
-            totalScore += s3e.score;
-            spawnY += s3e.adjustDistance;
+            totalScore += enemy.score;
+            spawnY += enemy.adjustDistance;
             
-            s3e.xIndex = xIndex;
-            if (s3e.attackable)
-                enemies.Add(s3e);
+            enemy.xIndex = xIndex;
+            if (enemy.attackable)
+                enemies.Add(enemy);
         }
     }
 }

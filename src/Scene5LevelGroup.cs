@@ -17,17 +17,17 @@ public class Scene5LevelGroup : MonoBehaviour {
 
 	void Start () {
 		// Level 13 maps to index 1, "Level 5-2"; the index must be within levels.
-		int reload = Mathf.Max(0, LevelSelector.level - baseLevel);
+		int index = Mathf.Max(0, LevelSelector.level - baseLevel);
 		if (testLevel != -1) {
-		   reload = testLevel;
+		   index = testLevel;
 		}
 		
-		levelCompletedText.text = "Level 5-" + (reload + 1) + " completed!";
-		levelName = "Level 5-" + (reload + 1);
+		levelCompletedText.text = "Level 5-" + (index + 1) + " completed!";
+		levelName = "Level 5-" + (index + 1);
 		GAController.ga.LogScreen (levelName); /// screen view
 		Debug.Log(levelCompletedText.text);
 		
-		enemies.enemies = levels[reload].enemies;
-		enemies.length = levels[reload].length;
+		enemies.enemies = levels[index].enemies;
+		enemies.length = levels[index].length;
 	}
 }
