@@ -33,8 +33,7 @@ public class Crocodile : MonoBehaviour {
 			float u = (Time.time - startTime) / duration;
 			Vector3 move = new Vector3 (Mathf.SmoothStep (startPos.x, toPos.x, u),
 			                           Mathf.SmoothStep (startPos.y, toPos.y, u), startPos.z);
-			// Snaps to the exact target once past the duration, since u beyond 1 would overshoot
-			// nothing but never ends otherwise.
+			// Snaps to the exact target once past the duration and ends the lunge.
 			if (u > 1)
 			{
 				transform.position = toPos;

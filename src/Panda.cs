@@ -35,7 +35,7 @@ public class Panda : MonoBehaviour {
 	}
 	
 	public IEnumerator ResetPosition () {
-		// The delays let the finish plays out before the body and then the camera move back to the
+		// The delays let the finish play out before the body and then the camera move back to the
 		// origin.
 		yield return new WaitForSeconds (1f);
 		
